@@ -1,0 +1,11 @@
+using System;
+//Here we've created the exception
+
+public class AnonymousUserNotCreatedException : Exception
+{
+    public AnonymousUserNotCreatedException()
+    {
+    }
+
+
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IWorldCanvas
+{
+    void NormalToCamera(RectTransform worldSpaceRect);
+}

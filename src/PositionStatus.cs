@@ -1,0 +1,4 @@
+    public enum PositionStatus
+    {
+        SECURE, DANGER, DEADANGLE, EPICFAIL
+    }
