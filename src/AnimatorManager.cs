@@ -1,6 +1,6 @@
 /*
  * Keeps one persistent instance reachable through Instance and plays named states on the camera
- * and fade Animators. The canvas and speed-effect methods only write a console message.
+ * and fade Animators. The canvas and speed-effect methods play theirs on the other two.
  */
 using UnityEngine;
 
@@ -43,18 +43,18 @@ public class AnimatorManager : MonoBehaviour
 
     public void CanvasFadeOut()
     {
-        Debug.Log("MainCanvasAnim.FaisTonTruc(fadeOut)");
+        MainCanvasAnim.Play("fadeOut");
     }
 
     //Quand le temps ralentit
     public void SpeedEffect()
     {
-        Debug.Log("SpeedEffectAnim.FaisTonTruc(speedOn)");
+        SpeedEffectAnim.Play("speedOn");
     }
 
     //Quand le temps montre la fin du slow motion
     public void SpeedEffectOff()
     {
-        Debug.Log("SpeedEffectAnim.FaisTonTruc(SpeedOff)");
+        SpeedEffectAnim.Play("SpeedOff");
     }
 }

@@ -54,6 +54,10 @@ public class AsyncHttpRequest
 
 			Code = webResponse.StatusCode;
 		}
+		catch (WebException e) when (e.Response is HttpWebResponse errorResponse)
+		{
+			Code = errorResponse.StatusCode;
+		}
 		catch
 		{
 			Code = HttpStatusCode.InternalServerError;

@@ -30,9 +30,9 @@ public class DataClient {
 
 	private DataClient(){
 		
-		_dataClientSessions = new DataClientSessions (BaseRoute);
-		_dataClientUsers = new DataClientUsers (BaseRoute);
-		_dataClientTraces = new DataClientTraces (BaseRoute);
+		_dataClientSessions = new DataClientSessions (DataClientConfig.BaseRoute);
+		_dataClientUsers = new DataClientUsers (DataClientConfig.BaseRoute);
+		_dataClientTraces = new DataClientTraces (DataClientConfig.BaseRoute);
 
 	}
 
@@ -50,13 +50,13 @@ public class DataClient {
 
 	public AsyncHttpRequest Login(string username, string password){
 
-		return _dataClientSessions.PostSessions (username, password, GameId);
+		return _dataClientSessions.PostSessions (username, password, DataClientConfig.GameId);
 
 	}
 
 	public AsyncHttpRequest CreateAnonymousUser(){
 
-		return _dataClientUsers.PostUsersAnonymous (GameId, AnonymousUserAuthorization);
+		return _dataClientUsers.PostUsersAnonymous (DataClientConfig.GameId, DataClientConfig.AnonymousUserAuthorization);
 
 	}
 
@@ -65,7 +65,7 @@ public class DataClient {
 		// Only proceeds after IsAnonymousUserCreated stored a user whose id equals its username;
 		// before that both are empty and the exception is thrown.
 		if (_userId == _userUsername && _userId != string.Empty) {
-			return _dataClientSessions.PostSessions (_userUsername, AnonymousUserAuthorization, GameId);
+			return _dataClientSessions.PostSessions (_userUsername, DataClientConfig.AnonymousUserAuthorization, DataClientConfig.GameId);
 		} else {
 			throw new AnonymousUserNotCreatedException ();
 		}
@@ -75,6 +75,16 @@ public class DataClient {
 
 		if (_userId != String.Empty && _sessionToken != String.Empty) {
 			return _dataClientTraces.PostTraceRequest (_userId, _sessionToken, trace);
+		} else {
+			throw new UnauthorizedException ();
+		}
+
+	}
+
+	public AsyncHttpRequest UpdateUser(DataClientUsers.JSONPutUsersIdRequestAndResponse user){
+
+		if (_userId != String.Empty && _sessionToken != String.Empty) {
+			return _dataClientUsers.PutUsersId (_userId, _sessionToken, user);
 		} else {
 			throw new UnauthorizedException ();
 		}

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using UnityEngine;
 
 public class DataClientSessionValidator : MonoBehaviour
@@ -8,6 +9,33 @@ public class DataClientSessionValidator : MonoBehaviour
 
     void Start()
     {
+        WaitForConnection();
+        StartCoroutine(Connect());
+    }
+
+    // The order DataClient's header gives: each request is awaited, then its Is... method checks it.
+    private IEnumerator Connect()
+    {
+        AsyncHttpRequest request = DataClient.Instance().CreateAnonymousUser();
+        while (!request.IsDone) yield return null;
+        if (!DataClient.Instance().IsAnonymousUserCreated(request))
+        {
+            Debug.Log("DataClientSessionValidator - Anonymous user creation failed");
+            IsWaitingForConnection = false;
+            yield break;
+        }
+
+        request = DataClient.Instance().AnonymousLogin();
+        while (!request.IsDone) yield return null;
+        if (!DataClient.Instance().IsLoginValid(request))
+        {
+            Debug.Log("DataClientSessionValidator - Anonymous login failed");
+            IsWaitingForConnection = false;
+            yield break;
+        }
+
+        IsWaitingForConnection = false;
+        OnConnectionDone?.Invoke(this, EventArgs.Empty);
     }
 
     public void WaitForConnection()

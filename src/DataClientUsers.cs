@@ -71,6 +71,23 @@ public class DataClientUsers
 		throw new GenericWebException(httpWebRequest.Code);
 	}
 
+	public AsyncHttpRequest PutUsersId(string userId, string sessionToken, JSONPutUsersIdRequestAndResponse user)
+	{
+	    var webRequest = (HttpWebRequest) WebRequest.Create(_putUsersId + userId);
+	    ServicePointManager.ServerCertificateValidationCallback = SSLErrorHandler.RemoteCertificateValidationCallback;
+	    webRequest.PreAuthenticate = true;
+	    webRequest.Headers.Add("Authorization", "Bearer " + sessionToken);
+		webRequest.ContentType = "application/json";
+		webRequest.Method = "PUT";
+
+        var httpWebRequest = new AsyncHttpRequest(JsonUtility.ToJson(user), 10000);
+
+        IAsyncResult result = webRequest.BeginGetRequestStream(httpWebRequest.RequestStreamCallback, webRequest);
+        ThreadPool.RegisterWaitForSingleObject(result.AsyncWaitHandle, httpWebRequest.TimeoutCallback, webRequest, 10000, true);
+
+		return httpWebRequest;
+	}
+
 	public JSONPutUsersIdRequestAndResponse ProcessPutUsersIdResponse(AsyncHttpRequest httpWebRequest)
 	{
 	    if (httpWebRequest.Code == HttpStatusCode.OK){

@@ -318,7 +318,7 @@ public class PlayersManager : MonoBehaviour
     /// <summary>
     /// While enough students have not played yet, the round's players are only marked as played.
     /// Otherwise every flag is inverted to start a new cycle, and then this round's players are
-    /// flipped back so they count as played in it. Example: 5 students, 4 played, 1 in the round:
+    /// marked as played in it. Example: 5 students, 4 played, 1 in the round:
     /// after both passes the 1 is played and the other 4 are fresh.
     /// </summary>
     private void TransferCurrentPlayersToAlreadyPlayed()
@@ -341,10 +341,10 @@ public class PlayersManager : MonoBehaviour
                 s.AlreadyPlayed = !s.AlreadyPlayed;
             }
 
-            // Invert the already played because it has been reverted by the foreach with _allPlayers, so necessary to maintain score count
+            // The round's students, whatever the inversion gave them, count as played in the new cycle
             foreach (Student s in _currentPlayers)
             {
-                s.AlreadyPlayed = !s.AlreadyPlayed;
+                s.AlreadyPlayed = true;
             }
         }
 

@@ -40,8 +40,8 @@ public class Student
             Samurai.CharReset();
         }
         _score = 0;
-        // Drag is enabled before the characters are hidden; both calls expect Dummy and Samurai to
-        // be set.
+        // Drag is enabled before the characters are hidden; both calls skip a Dummy or Samurai that
+        // is not set.
         EnableDrag(true);
         EnableChar(false);
     }
@@ -106,11 +106,11 @@ public class Student
     }
 
     /// <summary>
-    /// No null check here, unlike EnableChar, so both characters must have been instantiated.
+    /// Like EnableChar, skips a character that has not been instantiated yet.
     /// </summary>
     public void EnableDrag(bool b)
     {
-        Dummy.EnableDrag(b);
-        Samurai.EnableDrag(b);
+        if (Dummy != null) Dummy.EnableDrag(b);
+        if (Samurai != null) Samurai.EnableDrag(b);
     }
 }

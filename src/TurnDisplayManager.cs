@@ -137,17 +137,17 @@ public class TurnDisplayManager : MonoBehaviour
 
     public void OnStartTurn()
     {
-
+        GameManager.Instance.StartTurn();
     }
 
     public void OnEndTurn()
     {
-        
+        GameManager.Instance.EndTurn();
     }
 
     public void OnSwitchDeadAngleDisplay()
     {
-        
+        GameManager.Instance.ToggleZoneDisplay();
     }
 
     public void OnTimerEllapseSpecialDisplay()
