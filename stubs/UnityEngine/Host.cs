@@ -302,7 +302,7 @@ namespace UnityEngine
         {
             for (var t = type; t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsNotSerialized && (t.Assembly == typeof(Host).Assembly || f.IsPublic || f.IsDefined(typeof(SerializeField))))
+                    if ((f.Attributes & FieldAttributes.NotSerialized) == 0 && (t.Assembly == typeof(Host).Assembly || f.IsPublic || f.IsDefined(typeof(SerializeField))))
                         yield return f;
         }
 
@@ -328,7 +328,7 @@ namespace UnityEngine
                     return copy;
             }
             var type = value.GetType();
-            if (type.Assembly == typeof(Host).Assembly || type.IsPrimitive || type.IsEnum || !type.IsDefined(typeof(SerializableAttribute), false))
+            if (value is string || type.Assembly == typeof(Host).Assembly || type.IsPrimitive || type.IsEnum || !type.IsDefined(typeof(SerializableAttribute), false))
                 return value;
             var clone = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
             CopyFields(value, clone, map);
