@@ -119,6 +119,7 @@ public static class Program
     {
         Text text => "text=\"" + text.text + "\"",
         InputField input => "input=\"" + input.text + "\"",
+        GUIText label => "text=\"" + label.text + "\"",
         Slider slider => "value=" + slider.value.ToString(CultureInfo.InvariantCulture),
         Image image => "image" + (image.sprite != null ? "=" + image.sprite.name : "") + (image.fillAmount < 1 ? " fill=" + image.fillAmount.ToString("F3", CultureInfo.InvariantCulture) : ""),
         Animator animator => "state=" + animator.CurrentState + (animator.LastTrigger != null ? " trigger=" + animator.LastTrigger : ""),
