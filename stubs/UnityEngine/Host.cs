@@ -134,9 +134,10 @@ namespace UnityEngine
             }
         }
 
-        internal static void Disable(Component c)
+        // Only leaving the hierarchy or being destroyed stops a behaviour's coroutines, not disabling it.
+        internal static void Disable(Component c, bool stopCoroutines = true)
         {
-            if (c is MonoBehaviour mb) StopCoroutines(mb);
+            if (stopCoroutines && c is MonoBehaviour mb) StopCoroutines(mb);
             if (!c.enabledCalled) return;
             c.enabledCalled = false;
             Call(c, "OnDisable");

@@ -134,7 +134,7 @@ namespace UnityEngine
                 _enabled = value;
                 if (!awoken || !gameObject.activeInHierarchy) return;
                 if (value) Host.Wake(this);
-                else Host.Disable(this);
+                else Host.Disable(this, false);
             }
         }
     }
