@@ -102,7 +102,7 @@ public class TimerAndTutorialTests : GameTest
         Run("wait 0.2");
         Assert.True(Text(Tutorial + "/Text").Length > typed);
         typeof(TextTyper).GetField("_allAtOnce", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(typer, true);
-        while (!Shown(PlayZone)) Run("wait 0.02");
+        for (int i = 0; i < 500 && !Shown(PlayZone); i++) Run("wait 0.02");
         Assert.Equal("Ta zone de jeu est limitée à la partie plus claire de l'écran.", Text(Tutorial + "/Text"));
         Run("wait 2");
         Assert.False(Shown(Angles));
