@@ -52,9 +52,10 @@ public static class Program
                 break;
             case "drag":
                 var xy = rest.Split(' ');
+                var dragged = Find(path);
                 Host.SetMouse(new Vector3(F(xy[0]), F(xy[1])));
-                Find(path).SendMessage("OnMouseDrag");
-                Find(path).SendMessage("OnMouseUp");
+                dragged.SendMessage("OnMouseDrag");
+                dragged.SendMessage("OnMouseUp");
                 break;
             case "key":
                 Host.PressKey(Enum.Parse<KeyCode>(path));

@@ -268,9 +268,7 @@ namespace UnityEngine
                 if (placed) root.transform.SetPositionAndRotation(position, rotation);
             }
             finally { cloning--; }
-            if (root.activeInHierarchy && !Holding)
-                foreach (var g in Tree(root))
-                    foreach (var c in g.components.ToArray()) Wake(c);
+            if (root.activeInHierarchy) Toggle(root, true);
             return (T)map[original];
         }
 
