@@ -61,6 +61,9 @@ public class AsyncHttpRequest
 		catch
 		{
 			Code = HttpStatusCode.InternalServerError;
+			IsSuccessful = false;
+			IsDone = true;
+			return;
 		}
 
 		IsSuccessful = true;

@@ -8,7 +8,7 @@ public class SSLErrorHandler{
     private static readonly Predicate<X509ChainStatus> CheckPartialChain = f => f.Status == X509ChainStatusFlags.PartialChain;
     private static readonly Predicate<X509ChainStatus> CheckRevocationStatusUnknown = f => f.Status == X509ChainStatusFlags.RevocationStatusUnknown;
     private static readonly Predicate<X509ChainStatus> CheckOfflineRevocation = f => f.Status == X509ChainStatusFlags.OfflineRevocation;
-    //This is a custom handler method for our certificate verification, that accepts also self-signed certificated, so it will be used for self-signed certificated server instead of the 'ServerCertificateValidationCallback' method.
+    //This is a custom handler method for our certificate verification, used instead of the 'ServerCertificateValidationCallback' method: a chain that does not lead to a trusted root is refused, even the partial chain whose revocation could not be checked.
     public static bool RemoteCertificateValidationCallback(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors)
     {
         if (sslPolicyErrors == SslPolicyErrors.None) {
@@ -23,7 +23,7 @@ public class SSLErrorHandler{
                 bool chainIsOffline = Array.FindIndex(chain.ChainStatus, CheckOfflineRevocation) > - 1;
 
                 if (chain.ChainStatus.Length == 3 && chainIsPartial && chainIsUnkown && chainIsOffline) {
-                    return true;
+                    return false;
                 }
                 return false;
             }

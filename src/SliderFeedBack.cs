@@ -79,10 +79,11 @@ public class SliderFeedBack : MonoBehaviour
             _attachedSlider.value = Mathf.Lerp(baseValue, target, elapseTime/ lerpDuration);
 
             // Time is added after the wait, so the last frame may stop short of target; the slider
-            // is not snapped to target at the end.
+            // is set to target once the time is over.
             yield return new WaitForEndOfFrame();
             elapseTime += Time.deltaTime;
         }
+        _attachedSlider.value = target;
 
         yield return null;
     }

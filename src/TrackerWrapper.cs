@@ -112,6 +112,7 @@ public class TrackerWrapper {
 		try{
 			www = DataClient.Instance().PostTrace( trace );
 		} catch (Exception e){
+			return new AsyncHttpRequest(String.Empty);
 		}
 
 		while( !www.IsDone ){

@@ -77,7 +77,9 @@ public class AnalyticsTests : GameTest
         Assert.Throws<UnauthorizedException>(() => client.UpdateUser(Profile));
         Assert.Throws<UnauthorizedException>(() => client.PostTrace(new CompletableTrace(CompletableTrace.Action.Initialization, "SessionStart", "")));
         Assert.Throws<AnonymousUserNotCreatedException>(() => client.AnonymousLogin());
-        Assert.False(client.IsLoginValid(Done(new DataClientSessions("http://127.0.0.1:1/api").PostSessions("user", "secret", DataClientConfig.GameId))));
+        var noServer = Done(new DataClientSessions("http://127.0.0.1:1/api").PostSessions("user", "secret", DataClientConfig.GameId));
+        Assert.False(noServer.IsSuccessful);
+        Assert.False(client.IsLoginValid(noServer));
         Assert.False(client.IsAnonymousUserCreated(Done(new DataClientUsers("http://127.0.0.1:1/api").PostUsersAnonymous(DataClientConfig.GameId, "secret"))));
         Assert.False(client.IsSessionActive());
     }

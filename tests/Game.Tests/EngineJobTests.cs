@@ -110,10 +110,10 @@ public class SSLErrorHandlerTests
     }
 
     [Fact]
-    public void AcceptsNoErrorAndOnlyThePartialUnknownOfflineChain()
+    public void AcceptsOnlyACertificateWithoutPolicyErrors()
     {
         Assert.True(Accepts(SslPolicyErrors.None));
-        Assert.True(Accepts(SslPolicyErrors.RemoteCertificateChainErrors, Partial.Reverse().ToArray()));
+        Assert.False(Accepts(SslPolicyErrors.RemoteCertificateChainErrors, Partial.Reverse().ToArray()));
         Assert.False(Accepts(SslPolicyErrors.RemoteCertificateChainErrors, Partial.Append(X509ChainStatusFlags.UntrustedRoot).ToArray()));
         Assert.False(Accepts(SslPolicyErrors.RemoteCertificateChainErrors, Partial[0], Partial[1], X509ChainStatusFlags.UntrustedRoot));
         Assert.False(Accepts(SslPolicyErrors.RemoteCertificateChainErrors | SslPolicyErrors.RemoteCertificateNameMismatch, Partial));
