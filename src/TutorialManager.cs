@@ -148,9 +148,9 @@ public class TutorialManager : MonoBehaviour, IWorldCanvas
             // Only elements that have a Zones component on themselves or on a child are hidden
             // again. The play zone and samurai icon are then forced active whatever this check
             // decided.
-            if ((bool)kvp.Key.GetComponent<Zones>() || (bool)kvp.Key.GetComponentInChildren<Zones>())
+            if (kvp.Key.GetComponent<Zones>() || kvp.Key.GetComponentInChildren<Zones>())
             {
-                if ( !(bool)kvp.Key.GetComponent<Limits>() )                //We don't want to hide the zone limits
+                if ( !kvp.Key.GetComponent<Limits>() )                //We don't want to hide the zone limits
                 {
                     kvp.Key.SetActive(false);   //we disable what we enabled
                 }
