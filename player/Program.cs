@@ -15,10 +15,7 @@ public static class Program
 {
     public static void Main()
     {
-        Host.RegisterScene("MenuBasique", MenuScene.Build);
-        SceneManager.LoadScene(0);
-        Host.Frame();
-        Host.Frame();
+        Start();
         Console.WriteLine("ready");
         string line;
         while ((line = Console.ReadLine()) != null)
@@ -28,6 +25,14 @@ public static class Program
             catch (Exception e) { Console.WriteLine("? " + e.GetBaseException().Message); }
         }
         Application.Quit();
+    }
+
+    public static void Start()
+    {
+        Host.RegisterScene("MenuBasique", MenuScene.Build);
+        SceneManager.LoadScene(0);
+        Host.Frame();
+        Host.Frame();
     }
 
     public static void Run(string line)

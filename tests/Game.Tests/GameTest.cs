@@ -8,7 +8,6 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 public abstract class GameTest
 {
@@ -26,10 +25,7 @@ public abstract class GameTest
     protected GameTest()
     {
         Host.Clear();
-        Host.RegisterScene("MenuBasique", MenuScene.Build);
-        SceneManager.LoadScene(0);
-        Host.Frame();
-        Host.Frame();
+        Program.Start();
     }
 
     protected static string Log => log.ToString();
